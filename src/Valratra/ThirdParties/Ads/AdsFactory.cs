@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Valratra.ThirdParties.Ads {
+	public class AdsFactory {
+
+		/// <summary>
+		/// Returns null on any other platform, including the editor, so callers must handle null.
+		/// </summary>
+		public static AdsObject InitAdsObject() {
+			if (Application.platform == RuntimePlatform.IPhonePlayer) {
+				return new AdsObjectIOS();
+			} else if (Application.platform == RuntimePlatform.Android) {
+				return new AdsObjectAndroid();
+			} else {
+				return null;
+			}
+		}
+		
+	}
+	
+}
