@@ -15,9 +15,10 @@ public class PanelTestAds : MonoBehaviour
 	
 	public void ShowBanner ()
     {
-        // Fetching is the only step these buttons take; any showing has to come from the service
-        // or its delegate.
+        // The Android ads object shows a banner only in ShowBannerWithZoneId, so the fetch is
+        // followed by the show. The other buttons only fetch; the delegate shows their ads.
         Ads.FetchBannerAd("");				
+        Ads.ShowBannerWithZone("");
 	}
 
     public void HideBanner()

@@ -63,6 +63,7 @@ namespace Valratra.Games.ZigZag {
 				if (!_remoteSettingsLoaded) {
 					_inApps.Init ();
 					_ads.Init ();
+					_gameServices.Init ();
 
 					_remoteSettingsLoaded = true;
 				}
