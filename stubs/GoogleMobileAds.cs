@@ -6,48 +6,37 @@ using System;
 // The failed-to-load and leaving-application events exist for the callers; every load fills.
 #pragma warning disable CS0067
 
-namespace GoogleMobileAds.Api
-{
-    public static class MobileAds
-    {
-        public static void Initialize(string appId)
-        {
+namespace GoogleMobileAds.Api {
+    public static class MobileAds {
+        public static void Initialize(string appId) {
         }
     }
 
-    public class AdRequest
-    {
-        public class Builder
-        {
-            public AdRequest Build()
-            {
+    public class AdRequest {
+        public class Builder {
+            public AdRequest Build() {
                 return new AdRequest();
             }
         }
     }
 
-    public class AdSize
-    {
+    public class AdSize {
         public static AdSize SmartBanner = new AdSize();
     }
 
-    public enum AdPosition
-    {
+    public enum AdPosition {
         Top,
         Bottom
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
+    public class AdFailedToLoadEventArgs : EventArgs {
         public string Message { get; set; }
     }
 
-    public class Reward : EventArgs
-    {
+    public class Reward : EventArgs {
     }
 
-    public class BannerView
-    {
+    public class BannerView {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
@@ -56,143 +45,119 @@ namespace GoogleMobileAds.Api
         private string adUnitId;
         private bool showing;
 
-        public BannerView(string adUnitId, AdSize size, AdPosition position)
-        {
+        public BannerView(string adUnitId, AdSize size, AdPosition position) {
             this.adUnitId = adUnitId;
         }
 
         // Loading a banner displays it.
-        public void LoadAd(AdRequest request)
-        {
+        public void LoadAd(AdRequest request) {
             showing = true;
             Console.WriteLine("[Ads] banner shown: " + adUnitId);
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Hide()
-        {
-            if (!showing)
-            {
+        public void Hide() {
+            if (!showing) {
                 return;
             }
             showing = false;
             Console.WriteLine("[Ads] banner hidden: " + adUnitId);
         }
 
-        public void Destroy()
-        {
+        public void Destroy() {
             Hide();
         }
     }
 
-    public class InterstitialAd
-    {
+    /// <summary>
+    /// What the interstitial and the rewarded video share: a load that fills, and a show of a
+    /// loaded ad that reports opening, then closing.
+    /// </summary>
+    public abstract class FullScreenAd {
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        private string adUnitId;
+        protected string adUnitId;
         private bool loaded;
 
-        public InterstitialAd(string adUnitId)
-        {
-            this.adUnitId = adUnitId;
-        }
-
-        public void LoadAd(AdRequest request)
-        {
+        protected void Load() {
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
-        public bool IsLoaded()
-        {
+        public bool IsLoaded() {
             return loaded;
         }
 
-        public void Show()
-        {
-            if (!loaded)
-            {
+        public void Show() {
+            if (!loaded) {
                 return;
             }
             loaded = false;
-            Console.WriteLine("[Ads] interstitial shown: " + adUnitId);
+            Console.WriteLine("[Ads] " + Kind + " shown: " + adUnitId);
             OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnShown();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Destroy()
-        {
+        protected abstract string Kind { get; }
+
+        protected virtual void OnShown() {
+        }
+
+        public void Destroy() {
             loaded = false;
         }
     }
 
-    public class RewardBasedVideoAd
-    {
+    public class InterstitialAd : FullScreenAd {
+        public InterstitialAd(string adUnitId) {
+            this.adUnitId = adUnitId;
+        }
+
+        protected override string Kind => "interstitial";
+
+        public void LoadAd(AdRequest request) {
+            Load();
+        }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd {
         private static RewardBasedVideoAd instance;
 
-        public static RewardBasedVideoAd Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
+        public static RewardBasedVideoAd Instance {
+            get {
+                if (instance == null) {
                     instance = new RewardBasedVideoAd();
                 }
                 return instance;
             }
         }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        private string adUnitId;
-        private bool loaded;
+        protected override string Kind => "rewarded video";
 
-        private RewardBasedVideoAd()
-        {
-        }
-
-        public void LoadAd(AdRequest request, string adUnitId)
-        {
+        public void LoadAd(AdRequest request, string adUnitId) {
             this.adUnitId = adUnitId;
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            Load();
         }
 
-        public bool IsLoaded()
-        {
-            return loaded;
-        }
-
-        public void Show()
-        {
-            if (!loaded)
-            {
-                return;
-            }
-            loaded = false;
-            Console.WriteLine("[Ads] rewarded video shown: " + adUnitId);
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
+        /// <summary>
+        /// The reward comes before the close.
+        /// </summary>
+        protected override void OnShown() {
             OnAdRewarded?.Invoke(this, new Reward());
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 }
 
-namespace GoogleMobileAdsMediationTestSuite.Api
-{
-    public static class MediationTestSuite
-    {
-        public static void Show(string appId)
-        {
+namespace GoogleMobileAdsMediationTestSuite.Api {
+    public static class MediationTestSuite {
+        public static void Show(string appId) {
             System.Console.WriteLine("[Ads] mediation test suite: " + appId);
         }
     }

@@ -7,20 +7,16 @@ using System.Linq;
 using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms;
 
-namespace UnityEngine.SocialPlatforms
-{
-    public interface ILocalUser
-    {
+namespace UnityEngine.SocialPlatforms {
+    public interface ILocalUser {
         void Authenticate(Action<bool> callback);
     }
 
-    public interface IScore
-    {
+    public interface IScore {
         string formattedValue { get; }
     }
 
-    public interface ISocialPlatform
-    {
+    public interface ISocialPlatform {
         ILocalUser localUser { get; }
         void ReportScore(long score, string board, Action<bool> callback);
         void ReportProgress(string achievementID, double progress, Action<bool> callback);
@@ -29,104 +25,83 @@ namespace UnityEngine.SocialPlatforms
     }
 }
 
-namespace UnityEngine
-{
-    public static class Social
-    {
+namespace UnityEngine {
+    public static class Social {
         public static ISocialPlatform Active { get; set; }
 
-        public static ILocalUser localUser
-        {
+        public static ILocalUser localUser {
             get { return Active.localUser; }
         }
 
-        public static void ReportScore(long score, string board, Action<bool> callback)
-        {
+        public static void ReportScore(long score, string board, Action<bool> callback) {
             Active.ReportScore(score, board, callback);
         }
 
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback) {
             Active.ReportProgress(achievementID, progress, callback);
         }
 
-        public static void ShowAchievementsUI()
-        {
+        public static void ShowAchievementsUI() {
             Active.ShowAchievementsUI();
         }
 
-        public static void ShowLeaderboardUI()
-        {
+        public static void ShowLeaderboardUI() {
             Active.ShowLeaderboardUI();
         }
     }
 }
 
-namespace GooglePlayGames.BasicApi
-{
+namespace GooglePlayGames.BasicApi {
     public enum LeaderboardStart { TopScores, PlayerCentered }
 
     public enum LeaderboardCollection { Public, Social }
 
     public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
 
-    public class LeaderboardScoreData
-    {
+    public class LeaderboardScoreData {
         public IScore PlayerScore { get; set; }
     }
 }
 
-namespace GooglePlayGames
-{
-    public class PlayGamesScore : IScore
-    {
-        public PlayGamesScore(long value)
-        {
+namespace GooglePlayGames {
+    public class PlayGamesScore : IScore {
+        public PlayGamesScore(long value) {
             this.value = value;
         }
 
         public long value { get; private set; }
 
-        public string formattedValue
-        {
+        public string formattedValue {
             get { return value.ToString(System.Globalization.CultureInfo.InvariantCulture); }
         }
     }
 
-    public class PlayGamesLocalUser : ILocalUser
-    {
+    public class PlayGamesLocalUser : ILocalUser {
         private PlayGamesPlatform platform;
 
-        public PlayGamesLocalUser(PlayGamesPlatform platform)
-        {
+        public PlayGamesLocalUser(PlayGamesPlatform platform) {
             this.platform = platform;
         }
 
-        public void Authenticate(Action<bool> callback)
-        {
+        public void Authenticate(Action<bool> callback) {
             platform.SignIn();
             callback?.Invoke(true);
         }
     }
 
-    public class PlayGamesPlatform : ISocialPlatform
-    {
+    public class PlayGamesPlatform : ISocialPlatform {
         private static PlayGamesPlatform instance;
 
-        public static PlayGamesPlatform Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
+        public static PlayGamesPlatform Instance {
+            get {
+                if (instance == null) {
                     instance = new PlayGamesPlatform();
                 }
                 return instance;
             }
         }
 
-        public static PlayGamesPlatform Activate()
-        {
+        public static PlayGamesPlatform Activate() {
             UnityEngine.Social.Active = Instance;
             return Instance;
         }
@@ -135,71 +110,58 @@ namespace GooglePlayGames
         private Dictionary<string, long> bestScores = new Dictionary<string, long>();
         private List<string> unlocked = new List<string>();
 
-        private PlayGamesPlatform()
-        {
+        private PlayGamesPlatform() {
             localUser = new PlayGamesLocalUser(this);
         }
 
         public ILocalUser localUser { get; private set; }
 
-        internal void SignIn()
-        {
+        internal void SignIn() {
             authenticated = true;
         }
 
-        public void SignOut()
-        {
+        public void SignOut() {
             authenticated = false;
         }
 
-        public bool IsAuthenticated()
-        {
+        public bool IsAuthenticated() {
             return authenticated;
         }
 
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            if (authenticated && (!bestScores.ContainsKey(board) || score > bestScores[board]))
-            {
+        public void ReportScore(long score, string board, Action<bool> callback) {
+            if (authenticated && (!bestScores.ContainsKey(board) || score > bestScores[board])) {
                 bestScores[board] = score;
             }
             callback?.Invoke(authenticated);
         }
 
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            if (authenticated && progress >= 100.0 && !unlocked.Contains(achievementID))
-            {
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback) {
+            if (authenticated && progress >= 100.0 && !unlocked.Contains(achievementID)) {
                 unlocked.Add(achievementID);
             }
             callback?.Invoke(authenticated);
         }
 
         public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount,
-            LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
-        {
+            LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback) {
             callback?.Invoke(new LeaderboardScoreData { PlayerScore = new PlayGamesScore(BestScore(leaderboardId)) });
         }
 
-        public void ShowLeaderboardUI(string leaderboardId)
-        {
+        public void ShowLeaderboardUI(string leaderboardId) {
             Console.WriteLine("[Play Games] leaderboard " + leaderboardId + ": best " + BestScore(leaderboardId));
         }
 
-        public void ShowLeaderboardUI()
-        {
+        public void ShowLeaderboardUI() {
             string boards = bestScores.Count == 0 ? "none"
                 : string.Join(", ", bestScores.Select(pair => pair.Key + ": best " + pair.Value));
             Console.WriteLine("[Play Games] leaderboards: " + boards);
         }
 
-        public void ShowAchievementsUI()
-        {
+        public void ShowAchievementsUI() {
             Console.WriteLine("[Play Games] achievements: " + (unlocked.Count == 0 ? "none" : string.Join(", ", unlocked)));
         }
 
-        private long BestScore(string leaderboardId)
-        {
+        private long BestScore(string leaderboardId) {
             long best;
             return bestScores.TryGetValue(leaderboardId, out best) ? best : 0;
         }

@@ -6,8 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace UnityEngine.Purchasing
-{
+namespace UnityEngine.Purchasing {
     public enum ProductType { Consumable, NonConsumable, Subscription }
 
     public enum PurchaseProcessingResult { Complete, Pending }
@@ -16,56 +15,45 @@ namespace UnityEngine.Purchasing
 
     public enum InitializationFailureReason { PurchasingUnavailable }
 
-    public interface IPurchasingModule
-    {
+    public interface IPurchasingModule {
     }
 
-    public interface IExtensionProvider
-    {
+    public interface IExtensionProvider {
     }
 
-    public interface IStoreController
-    {
+    public interface IStoreController {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
     }
 
-    public interface IStoreListener
-    {
+    public interface IStoreListener {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
         void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args);
         void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
     }
 
-    public class StandardPurchasingModule : IPurchasingModule
-    {
-        public static StandardPurchasingModule Instance()
-        {
+    public class StandardPurchasingModule : IPurchasingModule {
+        public static StandardPurchasingModule Instance() {
             return new StandardPurchasingModule();
         }
     }
 
-    public class ConfigurationBuilder
-    {
+    public class ConfigurationBuilder {
         internal List<ProductDefinition> definitions = new List<ProductDefinition>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule module)
-        {
+        public static ConfigurationBuilder Instance(IPurchasingModule module) {
             return new ConfigurationBuilder();
         }
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
+        public ConfigurationBuilder AddProduct(string id, ProductType type) {
             definitions.Add(new ProductDefinition(id));
             return this;
         }
     }
 
-    public class ProductDefinition
-    {
-        public ProductDefinition(string id)
-        {
+    public class ProductDefinition {
+        public ProductDefinition(string id) {
             this.id = id;
             storeSpecificId = id;
         }
@@ -74,11 +62,9 @@ namespace UnityEngine.Purchasing
         public string storeSpecificId { get; private set; }
     }
 
-    public class Product
-    {
+    public class Product {
         // A test may build a product with a receipt of its own (this store did not issue it).
-        public Product(ProductDefinition definition, string receipt = null)
-        {
+        public Product(ProductDefinition definition, string receipt = null) {
             this.definition = definition;
             this.receipt = receipt;
         }
@@ -89,38 +75,31 @@ namespace UnityEngine.Purchasing
         public string receipt { get; internal set; }
     }
 
-    public class ProductCollection
-    {
+    public class ProductCollection {
         private List<Product> products;
 
-        internal ProductCollection(List<Product> products)
-        {
+        internal ProductCollection(List<Product> products) {
             this.products = products;
         }
 
-        public Product[] all
-        {
+        public Product[] all {
             get { return products.ToArray(); }
         }
 
-        public Product WithID(string id)
-        {
+        public Product WithID(string id) {
             return products.FirstOrDefault(product => product.definition.id == id);
         }
     }
 
-    public class PurchaseEventArgs
-    {
-        public PurchaseEventArgs(Product purchasedProduct)
-        {
+    public class PurchaseEventArgs {
+        public PurchaseEventArgs(Product purchasedProduct) {
             this.purchasedProduct = purchasedProduct;
         }
 
         public Product purchasedProduct { get; private set; }
     }
 
-    public static class UnityPurchasing
-    {
+    public static class UnityPurchasing {
         // Only a test's own call may set this; nothing in the program (no option, setting or file)
         // sets it. While false the store answers unpaid and every purchase is declined.
         public static bool StorePaysForTests;
@@ -128,31 +107,26 @@ namespace UnityEngine.Purchasing
         // Receipt -> product id, for every receipt this store issued.
         internal static Dictionary<string, string> IssuedReceipts = new Dictionary<string, string>();
 
-        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
-        {
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) {
             List<ProductDefinition> definitions = builder != null ? builder.definitions : new List<ProductDefinition>();
             StoreController controller = new StoreController(listener,
                 new ProductCollection(definitions.Select(definition => new Product(definition)).ToList()));
             listener.OnInitialized(controller, controller);
         }
 
-        private class StoreController : IStoreController, IExtensionProvider
-        {
+        private class StoreController : IStoreController, IExtensionProvider {
             private IStoreListener listener;
 
-            public StoreController(IStoreListener listener, ProductCollection products)
-            {
+            public StoreController(IStoreListener listener, ProductCollection products) {
                 this.listener = listener;
                 this.products = products;
             }
 
             public ProductCollection products { get; private set; }
 
-            public void InitiatePurchase(Product product)
-            {
+            public void InitiatePurchase(Product product) {
                 string productId = product.definition.id;
-                if (!StorePaysForTests)
-                {
+                if (!StorePaysForTests) {
                     Console.WriteLine("[Store] purchase of " + productId + " declined");
                     listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                     return;
@@ -167,54 +141,41 @@ namespace UnityEngine.Purchasing
     }
 }
 
-namespace UnityEngine.Purchasing.Security
-{
-    public interface IPurchaseReceipt
-    {
+namespace UnityEngine.Purchasing.Security {
+    public interface IPurchaseReceipt {
         string productID { get; }
     }
 
-    public class IAPSecurityException : Exception
-    {
-        public IAPSecurityException(string message) : base(message)
-        {
+    public class IAPSecurityException : Exception {
+        public IAPSecurityException(string message) : base(message) {
         }
     }
 
     // No key material: the data is empty and nothing is decoded.
-    public static class GooglePlayTangle
-    {
-        public static byte[] Data()
-        {
+    public static class GooglePlayTangle {
+        public static byte[] Data() {
             return new byte[0];
         }
     }
 
-    public static class AppleTangle
-    {
-        public static byte[] Data()
-        {
+    public static class AppleTangle {
+        public static byte[] Data() {
             return new byte[0];
         }
     }
 
-    public class CrossPlatformValidator
-    {
-        private class Receipt : IPurchaseReceipt
-        {
+    public class CrossPlatformValidator {
+        private class Receipt : IPurchaseReceipt {
             public string productID { get; set; }
         }
 
-        public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string appBundleId)
-        {
+        public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string appBundleId) {
         }
 
         // Accepts only receipts this store issued; throws for any other.
-        public IPurchaseReceipt[] Validate(string receipt)
-        {
+        public IPurchaseReceipt[] Validate(string receipt) {
             string productId;
-            if (receipt == null || !UnityPurchasing.IssuedReceipts.TryGetValue(receipt, out productId))
-            {
+            if (receipt == null || !UnityPurchasing.IssuedReceipts.TryGetValue(receipt, out productId)) {
                 throw new IAPSecurityException("Receipt not issued by this store");
             }
             return new IPurchaseReceipt[] { new Receipt { productID = productId } };

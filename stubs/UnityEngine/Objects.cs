@@ -24,10 +24,10 @@ namespace UnityEngine {
 
         public virtual string name { get => _name; set => _name = value; }
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
+        public static T Instantiate<T>(T original) where T : Object => Copy(original, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-            T copy = Instantiate(original, parent);
+            T copy = Copy(original, parent);
             Transform copyTransform = copy is GameObject go ? go.transform : ((Component)(Object)copy).transform;
             copyTransform.position = position;
             copyTransform.rotation = rotation;
@@ -39,7 +39,7 @@ namespace UnityEngine {
         /// [SerializeField] fields are copied, references into the original's hierarchy point at
         /// the copy; the copy wakes once it is whole and placed.
         /// </summary>
-        public static T Instantiate<T>(T original, Transform parent) where T : Object {
+        private static T Copy<T>(T original, Transform parent) where T : Object {
             GameObject source = original is GameObject go ? go : ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             Engine.WakeSuspended++;
@@ -95,11 +95,6 @@ namespace UnityEngine {
             return value;
         }
 
-        /// <summary>
-        /// The first one found on an object active in the hierarchy, or null.
-        /// </summary>
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.Objects.Where(go => go.activeInHierarchy).SelectMany(go => go.Components).OfType<T>().ToArray();
     }
@@ -109,8 +104,6 @@ namespace UnityEngine {
         internal bool ActiveSelf = true;
 
         public Transform transform { get; }
-
-        public GameObject() : this("New Game Object") { }
 
         /// <summary>
         /// Giving typeof(RectTransform) makes the transform a RectTransform, as in a UI object.
@@ -155,15 +148,11 @@ namespace UnityEngine {
 
         public T GetComponent<T>() => Components.OfType<T>().FirstOrDefault();
 
-        public T[] GetComponents<T>() => Components.OfType<T>().ToArray();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-
         /// <summary>
         /// This object's components, then each child's in sibling order, depth first.
         /// </summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            SelfAndDescendants().Where(go => includeInactive || go.activeInHierarchy).SelectMany(go => go.Components).OfType<T>().ToArray();
+        public T[] GetComponentsInChildren<T>() =>
+            SelfAndDescendants().Where(go => go.activeInHierarchy).SelectMany(go => go.Components).OfType<T>().ToArray();
 
         internal IEnumerable<GameObject> SelfAndDescendants() =>
             new[] { this }.Concat(transform.Children.SelectMany(child => child.gameObject.SelfAndDescendants()));
@@ -189,9 +178,7 @@ namespace UnityEngine {
         public override string name { get => GameObjectField.name; set => GameObjectField.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
     }
 
     public class Behaviour : Component { }
@@ -252,10 +239,6 @@ namespace UnityEngine {
         public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-
-        public int childCount => Children.Count;
-
-        public Transform GetChild(int index) => Children[index];
 
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) {
             Quaternion turn = Quaternion.Euler(xAngle, yAngle, zAngle);
