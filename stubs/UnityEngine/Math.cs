@@ -11,9 +11,6 @@ namespace UnityEngine {
         public static Vector2 zero => new Vector2(0f, 0f);
 
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3 {
@@ -63,8 +60,6 @@ namespace UnityEngine {
             Vector3 dir = dirA * (float)(Math.Sin((1 - t) * omega) / sin) + dirB * (float)(Math.Sin(t * omega) / sin);
             return dir * (lengthA + (lengthB - lengthA) * t);
         }
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Quaternion {
