@@ -24,10 +24,7 @@ namespace GoogleMobileAds.Api {
         public static AdSize SmartBanner = new AdSize();
     }
 
-    public enum AdPosition {
-        Top,
-        Bottom
-    }
+    public enum AdPosition { Bottom }
 
     public class AdFailedToLoadEventArgs : EventArgs {
         public string Message { get; set; }

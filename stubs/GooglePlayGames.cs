@@ -52,11 +52,11 @@ namespace UnityEngine {
 }
 
 namespace GooglePlayGames.BasicApi {
-    public enum LeaderboardStart { TopScores, PlayerCentered }
+    public enum LeaderboardStart { PlayerCentered }
 
-    public enum LeaderboardCollection { Public, Social }
+    public enum LeaderboardCollection { Public }
 
-    public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
+    public enum LeaderboardTimeSpan { AllTime }
 
     public class LeaderboardScoreData {
         public IScore PlayerScore { get; set; }
