@@ -144,7 +144,10 @@ namespace GooglePlayGames {
 
         public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount,
             LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback) {
-            callback?.Invoke(new LeaderboardScoreData { PlayerScore = new PlayGamesScore(BestScore(leaderboardId)) });
+            // A player with no score on the board has no row: PlayerScore stays null.
+            callback?.Invoke(new LeaderboardScoreData {
+                PlayerScore = bestScores.ContainsKey(leaderboardId) ? new PlayGamesScore(bestScores[leaderboardId]) : null
+            });
         }
 
         public void ShowLeaderboardUI(string leaderboardId) {

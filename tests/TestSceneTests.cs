@@ -1,3 +1,4 @@
+using Valratra.ThirdParties.Ads;
 using Xunit;
 
 /// <summary>
@@ -6,6 +7,9 @@ using Xunit;
 public class TestSceneTests {
     [Fact]
     public void AdsSceneShowsAndHidesTheBannerShowsTheOtherAdsAndSwitchesScenes() => Play.Fresh(() => {
+        // Hiding the banner or a test init before the scene's Init leaves the ads working.
+        Ads.HideBanner();
+        Ads.InitTest("YOUR_ADMOB_APP_ID");
         var play = new Play("TestAds");
         play.Do("wait 0.1");
         Assert.Contains("[Ads] banner shown: ", play.Do("click ShowBanner"));

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Valratra.Utils {
     /// <summary>
-    /// Treats from and to as Euler angles and blends them as vectors.
+    /// Treats from and to as Euler angles and blends each angle linearly.
     /// </summary>
     public class TweenerRotation : Tweener {
         [SerializeField] private Vector3 _from;
@@ -14,8 +14,7 @@ namespace Valratra.Utils {
         }
 
         protected override void EvaluateTween(float curveValue) {
-            // Slerp on Euler vectors arcs by direction and magnitude, not by true rotation.
-            _transform.localEulerAngles = Vector3.SlerpUnclamped(_from, _to, curveValue);
+            _transform.localEulerAngles = Vector3.LerpUnclamped(_from, _to, curveValue);
         }
     }
 }

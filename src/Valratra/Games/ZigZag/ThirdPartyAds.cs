@@ -124,27 +124,21 @@ namespace Valratra.Games.ZigZag {
 		        });
 	        } 
 	        
-	        // All three indices advance whichever type failed. A banner error with indices at 0
-	        // moves the next interstitial and rewarded fetch to unit 1 too.
-	        _interstitialIndex++;
-	        _bannerIndex++;
-	        _rewardedIndex++;
-
 			if (adType == Ads.AdTypes.INTERSTITIAL) {
-				if (_interstitialIndex < _interstitialHashes.Count) {
+				if (++_interstitialIndex < _interstitialHashes.Count) {
 					FetchIntersitial();
 				} else {
 					_isInitializated = true;
 					_interstitialIndex = 0;
 				}
 			} else if (adType == Ads.AdTypes.BANNER) {
-				if (_bannerIndex < _bannerHashes.Count) {
+				if (++_bannerIndex < _bannerHashes.Count) {
 					FetchBannerAd();
 				} else {
 					_bannerIndex = 0;
 				}
 			} else if (adType == Ads.AdTypes.VIDEOREWARDED) {
-				if (_rewardedIndex < _rewardedHashes.Count) {
+				if (++_rewardedIndex < _rewardedHashes.Count) {
 					FetchRewardedVideoAd();
 				} else {
 					_rewardedIndex = 0;

@@ -23,8 +23,6 @@ namespace Valratra.Games.ZigZag {
             // Signing out first makes every Init go through authentication again.
             GameServices.SignOut();
 	        GameServices.Authenticate();
-	        
-	        PushScoreToLeaderboard();
         }
 		
 		public void ShowLeaderboardUI() {
@@ -62,8 +60,10 @@ namespace Valratra.Games.ZigZag {
         #region GameServicesDelegate Implementation
 
         public void OnGameServicesAuthenticated(bool success) {
-	        if(success)
+	        if(success) {
 		        GetScore();
+		        PushScoreToLeaderboard();
+	        }
 
 	        // Set even when authentication fails, so initialisation is not blocked by a missing
 	        // sign-in.

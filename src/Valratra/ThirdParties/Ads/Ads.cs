@@ -16,13 +16,12 @@ namespace Valratra.ThirdParties.Ads
 
         public static void Init(string appId, AdsDelegate delegateObject)
         {
-            // Only the first call does anything; later calls with another appId or delegate are
-            // ignored, so the provider keeps its first settings.
+            // An instance made earlier by InitTest or HideBanner is used. Only the first call
+            // creates the provider; later calls with another appId or delegate are ignored, so the
+            // provider keeps its first settings.
             if (instance == null)
-            {
                 instance = new Ads();
-                instance.InitWithAppId(appId, delegateObject);
-            }
+            instance.InitWithAppId(appId, delegateObject);
         }
 
         public static void ShowBannerWithZone(string extra)
@@ -257,6 +256,9 @@ namespace Valratra.ThirdParties.Ads
 
         private void Test(string appID)
         {
+            // Covers an instance that exists without a provider.
+            if (ads == null)
+                return;
             ads.InitTest(appID);
         }
 

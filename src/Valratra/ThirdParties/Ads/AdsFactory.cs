@@ -4,7 +4,7 @@ namespace Valratra.ThirdParties.Ads {
 	public class AdsFactory {
 
 		/// <summary>
-		/// Returns null on any other platform, including the editor, so callers must handle null.
+		/// Returns the editor object on any other platform, including the editor.
 		/// </summary>
 		public static AdsObject InitAdsObject() {
 			if (Application.platform == RuntimePlatform.IPhonePlayer) {
@@ -12,7 +12,7 @@ namespace Valratra.ThirdParties.Ads {
 			} else if (Application.platform == RuntimePlatform.Android) {
 				return new AdsObjectAndroid();
 			} else {
-				return null;
+				return new AdsObjectEditor();
 			}
 		}
 		

@@ -192,12 +192,14 @@ namespace Valratra.ThirdParties.Ads
             // fetching twice would fire every delegate callback twice.
             rewardBasedVideo.OnAdLoaded -= this.OnRewardedAdLoaded;
             rewardBasedVideo.OnAdFailedToLoad -= this.OnRewardedAdFailedToLoad;
+            rewardBasedVideo.OnAdOpening -= this.OnRewardedAdOpening;
             rewardBasedVideo.OnAdClosed -= this.OnRewardedAdClosed;
             rewardBasedVideo.OnAdRewarded -= this.OnRewardedAdRewarded;
             rewardBasedVideo.OnAdLeavingApplication -= this.OnRewardedAdLeavingApplication;
 
             rewardBasedVideo.OnAdLoaded += this.OnRewardedAdLoaded;
             rewardBasedVideo.OnAdFailedToLoad += this.OnRewardedAdFailedToLoad;
+            rewardBasedVideo.OnAdOpening += this.OnRewardedAdOpening;
             rewardBasedVideo.OnAdClosed += this.OnRewardedAdClosed;
             rewardBasedVideo.OnAdRewarded += this.OnRewardedAdRewarded;
             rewardBasedVideo.OnAdLeavingApplication += this.OnRewardedAdLeavingApplication;

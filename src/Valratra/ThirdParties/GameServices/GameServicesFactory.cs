@@ -21,9 +21,8 @@ namespace Valratra.ThirdParties.GameServices
             }
             else
             {
-                // On any other platform, the editor included, this returns null, so callers must
-                // allow for no service object.
-                gameServicesObject = null;
+                // On any other platform, the editor included, this returns the editor object.
+                gameServicesObject = new GameServicesObjectEditor();
             }
 
             return gameServicesObject;

@@ -71,7 +71,8 @@ namespace Valratra.ThirdParties.GameServices
         public void GetScore(string leaderboardID)
         {
             // Loads one player-centered row, so PlayerScore is the signed-in player's all-time
-            // public score. Its formatted string goes to the delegate.
+            // public score. Its formatted string goes to the delegate, or "0" when the player has
+            // no score or the load fails.
             PlayGamesPlatform.Instance.LoadScores(
                 leaderboardID,
                 LeaderboardStart.PlayerCentered,
@@ -80,7 +81,7 @@ namespace Valratra.ThirdParties.GameServices
                 LeaderboardTimeSpan.AllTime,
                 (data) =>
                 {
-                    gameServicesDelegate.OnScoreLoaded(data.PlayerScore.formattedValue);
+                    gameServicesDelegate.OnScoreLoaded(data.PlayerScore != null ? data.PlayerScore.formattedValue : "0");
                 });
         }
 
