@@ -76,7 +76,7 @@ namespace Valratra.Games.ZigZag {
         }
 
         public bool ShouldShowRewardButton() {
-            return (Random.Range(0f,1f) > 0.5f)? true : false;
+            return Random.Range(0f,1f) > 0.5f;
         }
 
         public void ShowRewarded() {

@@ -226,27 +226,19 @@ namespace Valratra.ThirdParties.Ads
 
         private bool isBannerReadyMediation()
         {
-            bool ready;
-            ready = ads.IsBannerReady();
-            return ready;
+            return ads.IsBannerReady();
         }
         private bool isInterstitialReadyMediation()
         {
-            bool ready;
-            ready = ads.IsInterstitialReady();
-            return ready;
+            return ads.IsInterstitialReady();
         }
         private bool isVideoReadyMediation()
         {
-            bool ready;
-            ready = ads.IsVideoReady();
-            return ready;
+            return ads.IsVideoReady();
         }
         private bool isRewardedVideoReadyMediation()
         {
-            bool ready;
-            ready = ads.IsRewardedVideoReady();
-            return ready;
+            return ads.IsRewardedVideoReady();
         }
 
         private void SetLoggingStatus(bool status)

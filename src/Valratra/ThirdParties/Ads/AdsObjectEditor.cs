@@ -68,26 +68,22 @@ namespace Valratra.ThirdParties.Ads
         /// </summary>
         public bool IsBannerReady()
         {
-            bool isBannerReady = false;
-            return isBannerReady;
+            return false;
         }
 
         public bool IsInterstitialReady()
         {
-            bool isIntersititialReady = false;
-            return isIntersititialReady;
+            return false;
         }
 
         public bool IsVideoReady()
         {
-            bool isVideoReady = false;
-            return isVideoReady;
+            return false;
         }
 
         public bool IsRewardedVideoReady()
         {
-            bool isRewardedVideoReady = false;
-            return isRewardedVideoReady;
+            return false;
         }
 
         public void SetLogging (bool status)

@@ -54,8 +54,7 @@ namespace Valratra.ThirdParties.GameServices
         /// </summary>
         public bool IsAuthenticated()
         {
-            bool isAuthenticated = true;
-            return isAuthenticated;
+            return true;
         } 
     }
 }
