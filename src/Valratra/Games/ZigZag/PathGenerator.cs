@@ -110,16 +110,11 @@ namespace Valratra.Games.ZigZag
 
 				// The integer overload of Random.Range excludes the maximum, hence the +1.
 				// Setup(4, 4, ...) always returns 4.
-				int value = UnityEngine.Random.Range( MinLaneChange, MaxLaneChange + 1 );
-
-				return value;
+				return UnityEngine.Random.Range( MinLaneChange, MaxLaneChange + 1 );
 			}
 
 			public bool ShouldPlaceObstacle() {
-
-				
-				bool value =  UnityEngine.Random.Range( 0f, 1f ) < ObstacleProb;
-				return value;
+				return UnityEngine.Random.Range( 0f, 1f ) < ObstacleProb;
 			}
 				
 		}
@@ -245,8 +240,7 @@ namespace Valratra.Games.ZigZag
 		{
 			// Angle subtended by one element of width w at radius r: 2*atan((w/2)/r). With w = 1
 			// and r = 10 this gives about 5.72 degrees.
-			var angleBetweenElements = 2f * Mathf.Rad2Deg * (Mathf.Atan( ( _pathElementWidth / 2) / _radius ));
-			return angleBetweenElements;		
+			return 2f * Mathf.Rad2Deg * (Mathf.Atan( ( _pathElementWidth / 2) / _radius ));
 		}
 
 		private void RotatePathElementToTheEnd( Transform t )
@@ -348,19 +342,15 @@ namespace Valratra.Games.ZigZag
 
 		bool ShouldPlaceStar()
 		{
-			bool value;
-
 			// No stars appear on the first two pieces placed.
 			if (_pathPiecesPlaced < 2)
 			{
-				value = false;
+				return false;
 			}
 			else
 			{
-				value = UnityEngine.Random.Range( 0f, 1f ) < 0.1f;
+				return UnityEngine.Random.Range( 0f, 1f ) < 0.1f;
 			}
-
-			return value;
 		}
 
 		private IEnumerator AccelerateCoroutine()
