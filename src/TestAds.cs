@@ -1,6 +1,5 @@
 using Valratra.ThirdParties.Ads;
 using UnityEngine;
-using Valratra.ThirdParties.Ads;
 
 /// <summary>
 /// Test delegate that shows an interstitial or rewarded video as soon as it reports loaded, using

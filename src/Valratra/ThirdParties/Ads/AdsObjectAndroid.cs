@@ -10,9 +10,9 @@ namespace Valratra.ThirdParties.Ads
     /// </summary>
     public class AdsObjectAndroid : AdsObject
     {
-        private global::GoogleMobileAds.Api.BannerView bannerView;
-        private global::GoogleMobileAds.Api.InterstitialAd interstitial;
-        private global::GoogleMobileAds.Api.RewardBasedVideoAd rewardBasedVideo;
+        private BannerView bannerView;
+        private InterstitialAd interstitial;
+        private RewardBasedVideoAd rewardBasedVideo;
 
         private AdsDelegate adsDelegate;
 
@@ -21,7 +21,7 @@ namespace Valratra.ThirdParties.Ads
             // The delegate is stored before the SDK starts because the handlers added by the Fetch
             // methods call it.
             adsDelegate = delegateObject;
-            global::GoogleMobileAds.Api.MobileAds.Initialize(appId);
+            MobileAds.Initialize(appId);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Valratra.ThirdParties.Ads
             }
 
 
-            bannerView = new global::GoogleMobileAds.Api.BannerView(bannerAdUnit, global::GoogleMobileAds.Api.AdSize.SmartBanner, global::GoogleMobileAds.Api.AdPosition.Bottom);
+            bannerView = new BannerView(bannerAdUnit, AdSize.SmartBanner, AdPosition.Bottom);
 
 
             bannerView.OnAdLoaded += (object sender, EventArgs args) =>
@@ -105,7 +105,7 @@ namespace Valratra.ThirdParties.Ads
                 interstitial.Destroy();
             }
 
-            interstitial = new global::GoogleMobileAds.Api.InterstitialAd(intersitialAdUnit);
+            interstitial = new InterstitialAd(intersitialAdUnit);
 
 
             interstitial.OnAdLoaded += (object sender, EventArgs args) =>
@@ -149,7 +149,7 @@ namespace Valratra.ThirdParties.Ads
                 interstitial.Destroy();
             }
 
-            interstitial = new global::GoogleMobileAds.Api.InterstitialAd(intersitialAdUnit);
+            interstitial = new InterstitialAd(intersitialAdUnit);
 
             // Called when an ad request has successfully loaded.
             interstitial.OnAdLoaded += (object sender, EventArgs args) =>
@@ -186,7 +186,7 @@ namespace Valratra.ThirdParties.Ads
 
             // The rewarded video ad is a shared singleton, so handlers added to it stay attached
             // across calls.
-            rewardBasedVideo = global::GoogleMobileAds.Api.RewardBasedVideoAd.Instance;
+            rewardBasedVideo = RewardBasedVideoAd.Instance;
 
             // Removing each handler before adding it keeps it registered once. Without this,
             // fetching twice would fire every delegate callback twice.
