@@ -76,17 +76,17 @@ namespace Valratra.Games.ZigZag
             }
         }
 
-        public void AddTree(float x, float y, float a, float s)
+        public void AddTree(float sideOffset, float height, float angle, float scale)
         {
             if (_tree == null)
             {
                 _tree = SingletonMonobehaviour<TreePool>.Instance.GetTree();
                 _tree.SetParent(transform);
-                // x becomes local z, a is yaw in degrees, and s is uniform scale. A second call
-                // while a tree exists ignores its values.
-                _tree.localPosition = new Vector3(0f, y, x);
-                _tree.localRotation = Quaternion.Euler(0f, a, 0f);
-                _tree.localScale = s * Vector3.one;
+                // The side offset is along local z, across the lanes, and the angle is yaw in
+                // degrees. A second call while a tree exists ignores its values.
+                _tree.localPosition = new Vector3(0f, height, sideOffset);
+                _tree.localRotation = Quaternion.Euler(0f, angle, 0f);
+                _tree.localScale = scale * Vector3.one;
             }
         }
 

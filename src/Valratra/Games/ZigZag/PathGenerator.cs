@@ -320,7 +320,7 @@ namespace Valratra.Games.ZigZag
 					// side.
 					if (UnityEngine.Random.Range( 0f, 1f ) < 0.2f)
 					{
-						pe.AddTree(-1, UnityEngine.Random.Range(-6f, 0f), 180, UnityEngine.Random.Range(0.5f, 1.3f));
+						pe.AddTree(-1, UnityEngine.Random.Range(-6f, 0f), _treeAngles[1], UnityEngine.Random.Range(0.5f, 1.3f));
 					}
 				}
 				else if ( i == 2 )
@@ -329,7 +329,7 @@ namespace Valratra.Games.ZigZag
 
 					if (UnityEngine.Random.Range( 0f, 1f ) < 0.2f)
 					{
-						pe.AddTree(1, UnityEngine.Random.Range(-6f, 0f), 0, UnityEngine.Random.Range(0.5f, 1.3f));
+						pe.AddTree(1, UnityEngine.Random.Range(-6f, 0f), _treeAngles[0], UnityEngine.Random.Range(0.5f, 1.3f));
 					}
 					
 				}
