@@ -7,7 +7,7 @@ using Valratra.Utils;
 using Xunit;
 
 /// <summary>
-/// One test a job of the Game scene, driven by the example's commands (seed 1).
+/// One test for each thing the Game scene does, driven by the example's commands (seed 1).
 /// </summary>
 public class GameTests {
     [Fact]

@@ -9,7 +9,7 @@ using Valratra.ThirdParties.InApps;
 using Xunit;
 
 /// <summary>
-/// The rules, branches and error paths that the jobs rest on. A test's own call plays a
+/// The rules, branches and error paths that the game rests on. A test's own call plays a
 /// service's part where the stand-in never would: a failed load, a paying store, a forged receipt.
 /// </summary>
 public class RuleTests {
