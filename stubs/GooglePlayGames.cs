@@ -146,12 +146,12 @@ namespace GooglePlayGames {
             LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback) {
             // A player with no score on the board has no row: PlayerScore stays null.
             callback?.Invoke(new LeaderboardScoreData {
-                PlayerScore = bestScores.ContainsKey(leaderboardId) ? new PlayGamesScore(bestScores[leaderboardId]) : null
+                PlayerScore = bestScores.TryGetValue(leaderboardId, out long best) ? new PlayGamesScore(best) : null
             });
         }
 
         public void ShowLeaderboardUI(string leaderboardId) {
-            Console.WriteLine("[Play Games] leaderboard " + leaderboardId + ": best " + BestScore(leaderboardId));
+            Console.WriteLine("[Play Games] leaderboard " + leaderboardId + ": best " + bestScores.GetValueOrDefault(leaderboardId));
         }
 
         public void ShowLeaderboardUI() {
@@ -162,11 +162,6 @@ namespace GooglePlayGames {
 
         public void ShowAchievementsUI() {
             Console.WriteLine("[Play Games] achievements: " + (unlocked.Count == 0 ? "none" : string.Join(", ", unlocked)));
-        }
-
-        private long BestScore(string leaderboardId) {
-            long best;
-            return bestScores.TryGetValue(leaderboardId, out best) ? best : 0;
         }
     }
 }
